@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class difficulte : MonoBehaviour
+{
+    public int diff = 0;
+}
