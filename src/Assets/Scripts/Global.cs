@@ -674,7 +674,7 @@ public class Global : MonoBehaviour
 
 	public void switchSaveAndQuit()
 	{
-		saveAndQuit = false;
+		saveAndQuit = !saveAndQuit;
 	}
 
 	#region menu principal

@@ -9,7 +9,7 @@ using System;
 public class savePHP : MonoBehaviour
 {
     public Global scriptGlobal;
-    private string url = "http://app-server.example/";
+    public string url = "http://app-server.example/";
 
     private string urlEnvoyee;
 
