@@ -98,6 +98,7 @@ public static class Scene
             Comp<GridLayoutGroup>("grilleListe" + i, "liste" + i);
             Comp<ToggleGroup>("groupeListe" + i, "grilleListe" + i);
         }
+        // Demo3D's child 0 and its two children: the second is the module the preview shows
         Obj("vueDemo3D", "Demo3D");
         Obj("socleDemo3D", "vueDemo3D");
         Obj("objetDemo3D", "vueDemo3D");

@@ -33,7 +33,6 @@ namespace UnityEngine
         public static void DestroyImmediate(Object o) => Engine.Detruire(o);
         public static T FindObjectOfType<T>() where T : Object =>
             Engine.objets.Where(g => g.activeInHierarchy).Select(g => g.GetComponent<T>()).FirstOrDefault(c => c != null);
-        public override string ToString() => name;
     }
 
     public sealed class GameObject : Object
@@ -96,12 +95,6 @@ namespace UnityEngine
             liste.AddRange(t.gameObject.composants.OfType<T>());
             foreach (Transform enfant in t.enfants) Parcourir(enfant, inactifs, liste);
         }
-        public T GetComponentInParent<T>()
-        {
-            for (Transform t = transform; t != null; t = t.parent)
-                if (t.GetComponent<T>() is T c && c != null) return c;
-            return default;
-        }
     }
 
     public class Behaviour : Component
@@ -127,7 +120,7 @@ namespace UnityEngine
         [NonSerialized] internal Transform parent_;
         [NonSerialized] internal readonly List<Transform> enfants = new List<Transform>();
 
-        public Transform parent { get => parent_; set => SetParent(value); }
+        public Transform parent => parent_;
         public int childCount => enfants.Count;
         public Transform GetChild(int index) => enfants[index];
 
@@ -208,7 +201,7 @@ namespace UnityEngine
     public class Material
     {
         public Vector2 mainTextureScale = new Vector2(1, 1);
-        public readonly Dictionary<string, Color> couleurs = new Dictionary<string, Color>();
+        readonly Dictionary<string, Color> couleurs = new Dictionary<string, Color>();
         public void SetColor(string name, Color value) => couleurs[name] = value;
     }
 

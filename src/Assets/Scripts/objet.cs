@@ -152,39 +152,38 @@ public class objet : MonoBehaviour
 
 	private void OnMouseDrag()
 	{
-		if ((!Global.bMode2D) || (!bSelec))
+		if (bSelec)
 		{
-			return;
-		}
-		Vector3 posSouris = Input.mousePosition;
-		float profondeur = Camera.main.WorldToScreenPoint(transform.position).z;
-		if (!Global.bRotation)
-		{
-			// la sélection suit la souris sur le sol
-			Vector3 deplacement = Camera.main.ScreenToWorldPoint(new Vector3(posSouris.x, posSouris.y, profondeur)) - Camera.main.ScreenToWorldPoint(new Vector3(posSourisPrec.x, posSourisPrec.y, profondeur));
-			deplacement.y = 0;
-			foreach (objet monObjet in Global.listeObjetsSelectionnes)
+			Vector3 posSouris = Input.mousePosition;
+			float profondeur = Camera.main.WorldToScreenPoint(transform.position).z;
+			if (!Global.bRotation)
 			{
-				monObjet.transform.position = monObjet.transform.position + deplacement;
-				monObjet.bObjetDeplace = true;
+				// la sélection suit la souris sur le sol
+				Vector3 deplacement = Camera.main.ScreenToWorldPoint(new Vector3(posSouris.x, posSouris.y, profondeur)) - Camera.main.ScreenToWorldPoint(new Vector3(posSourisPrec.x, posSourisPrec.y, profondeur));
+				deplacement.y = 0;
+				foreach (objet monObjet in Global.listeObjetsSelectionnes)
+				{
+					monObjet.transform.position = monObjet.transform.position + deplacement;
+					monObjet.bObjetDeplace = true;
+				}
 			}
-		}
-		else
-		{
-			// la sélection tourne autour de son centre avec le mouvement horizontal de la souris
-			float angle = posSouris.x - posSourisPrec.x;
-			Vector3 centre = Camera.main.ScreenToWorldPoint(new Vector3(Global.centreGraviteSelection.x, Global.centreGraviteSelection.y, profondeur));
-			foreach (objet monObjet in Global.listeObjetsSelectionnes)
+			else
 			{
-				Vector3 decalage = monObjet.transform.position - centre;
-				decalage.y = 0;
-				Vector3 nouvellePosition = centre + Quaternion.Euler(0, angle, 0) * decalage;
-				nouvellePosition.y = monObjet.transform.position.y;
-				monObjet.transform.position = nouvellePosition;
-				monObjet.transform.Rotate(0, angle, 0, Space.World);
-				monObjet.bObjetDeplace = true;
+				// la sélection tourne autour de son centre avec le mouvement horizontal de la souris
+				float angle = posSouris.x - posSourisPrec.x;
+				Vector3 centre = Camera.main.ScreenToWorldPoint(new Vector3(Global.centreGraviteSelection.x, Global.centreGraviteSelection.y, profondeur));
+				foreach (objet monObjet in Global.listeObjetsSelectionnes)
+				{
+					Vector3 decalage = monObjet.transform.position - centre;
+					decalage.y = 0;
+					Vector3 nouvellePosition = centre + Quaternion.Euler(0, angle, 0) * decalage;
+					nouvellePosition.y = monObjet.transform.position.y;
+					monObjet.transform.position = nouvellePosition;
+					monObjet.transform.Rotate(0, angle, 0, Space.World);
+					monObjet.bObjetDeplace = true;
+				}
 			}
+			posSourisPrec = posSouris;
 		}
-		posSourisPrec = posSouris;
 	}
 }
