@@ -136,7 +136,7 @@ namespace UnityEngine
         {
             var table = new Dictionary<Object, Object>();
             GameObject copie = Cloner(original.transform, null, table);
-            foreach (var paire in table.ToList())
+            foreach (var paire in table)
                 if (paire.Key is Component c && !(c is Transform)) CopierChamps(c, (Component)paire.Value, table);
             copie.name = original.name + "(Clone)";
             return copie;
@@ -280,7 +280,17 @@ namespace UnityEngine
             else lock (enVol) enVol.Add(tache = Envoyer(url, postData, headers));
         }
 
-        public static bool EnVol { get { lock (enVol) return enVol.Any(t => !t.IsCompleted); } }
+        public static bool EnVol
+        {
+            get
+            {
+                lock (enVol)
+                {
+                    enVol.RemoveAll(t => t.IsCompleted);
+                    return enVol.Count > 0;
+                }
+            }
+        }
         public bool isDone => tache == null || tache.IsCompleted;
         public string text { get { tache?.Wait(); return texte; } }
 
