@@ -38,16 +38,27 @@ public static class Lecteur
     {
         string[] parties = nom.Split('/');
         GameObject g = Engine.objets.Where(o => o.name == parties[0]).OrderBy(o => !o.activeInHierarchy).FirstOrDefault();
-        foreach (string i in parties.Skip(1)) g = g?.transform.GetChild(int.Parse(i)).gameObject;
+        foreach (string i in parties.Skip(1))
+            g = g != null && int.TryParse(i, out int k) && k >= 0 && k < g.transform.childCount ? g.transform.GetChild(k).gameObject : null;
         if (g == null) Console.WriteLine("no object " + nom);
         return g;
+    }
+
+    // the numbers a command takes; a line without them says so and does nothing
+    static float[] Nombres(string commande, string[] args, int n)
+    {
+        float[] nombres = args.Take(n).Select(a => float.TryParse(a, NumberStyles.Float, CultureInfo.InvariantCulture, out float x) ? x : float.NaN).ToArray();
+        if (nombres.Length == n && !nombres.Any(float.IsNaN)) return nombres;
+        Console.WriteLine($"{commande} takes {n} number(s)");
+        return null;
     }
 
     public static void Executer(string ligne)
     {
         string[] mots = ligne.Trim().Split(' ', 2);
-        string reste = mots.Length > 1 ? mots[1] : "";
+        string reste = mots.Length > 1 ? mots[1].Trim() : "";
         string[] args = reste.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+        if (args.Length == 0 && (mots[0] == "click" || mots[0] == "type" || mots[0] == "show")) { Console.WriteLine(mots[0] + " takes a NAME"); return; }
         switch (mots[0])
         {
             case "": return;
@@ -58,9 +69,10 @@ public static class Lecteur
                 if (champ?.GetComponent<InputField>() is InputField input) input.text = texte;
                 else if (champ?.GetComponent<Text>() is Text t) t.text = texte;
                 break;
-            case "mouse": Input.mousePosition = new Vector3(float.Parse(args[0]), float.Parse(args[1]), 0); break;
+            case "mouse": if (Nombres("mouse", args, 2) is float[] xy) Input.mousePosition = new Vector3(xy[0], xy[1], 0); break;
             case "down":
                 cible = args.Length > 0 ? Trouver(args[0]) : null;
+                if (args.Length > 0 && cible == null) return;
                 EventSystem.current.pointerOverUI = cible?.GetComponent<Selectable>() != null || cible?.GetComponent<Graphic>() != null;
                 Input.SetMouseButton(0, true);
                 cible?.SendMessage("OnMouseDown");
@@ -73,8 +85,8 @@ public static class Lecteur
                 break;
             case "rdown": Input.SetMouseButton(1, true); break;
             case "rup": Input.SetMouseButton(1, false); break;
-            case "wheel": Input.mouseScrollDelta = new Vector2(0, float.Parse(args[0])); break;
-            case "frames": for (int i = 1; i < int.Parse(args[0]); i++) Frame(); break;
+            case "wheel": if (Nombres("wheel", args, 1) is float[] roue) Input.mouseScrollDelta = new Vector2(0, roue[0]); break;
+            case "frames": for (int i = 1; i < (Nombres("frames", args, 1)?[0] ?? 0); i++) Frame(); break;
             case "wait":
                 DateTime fin = DateTime.Now.AddSeconds(10);
                 do Frame(); while (Engine.Occupe && DateTime.Now < fin);
@@ -100,14 +112,23 @@ public static class Lecteur
         if (point < 0) { Console.WriteLine("unknown command " + commande); return; }
         string nom = commande.Substring(0, point), methode = commande.Substring(point + 1);
         Type type = typeof(Global).Assembly.GetType(nom);
+        GameObject porteur = type == null ? Trouver(nom) : null;
+        if (type == null && porteur == null) return;
         MonoBehaviour script = type != null
             ? Engine.objets.Select(g => (MonoBehaviour)g.GetComponent(type)).Where(c => c != null).OrderBy(c => !c.gameObject.activeInHierarchy).FirstOrDefault()
-            : Trouver(nom)?.GetComponents<MonoBehaviour>().FirstOrDefault(c => c.GetType().GetMethod(methode) != null);
+            : porteur.GetComponents<MonoBehaviour>().FirstOrDefault(c => c.GetType().GetMethod(methode) != null);
         MethodInfo m = script?.GetType().GetMethods().FirstOrDefault(x => x.Name == methode);
         if (m == null) { Console.WriteLine("no method " + commande); return; }
         ParameterInfo[] parametres = m.GetParameters();
         string[] valeurs = parametres.Length == 1 ? new[] { reste } : args;
-        try { m.Invoke(script, parametres.Select((p, i) => Convert.ChangeType(valeurs[i], p.ParameterType, CultureInfo.InvariantCulture)).ToArray()); }
+        object[] arguments;
+        try { arguments = parametres.Select((p, i) => Convert.ChangeType(valeurs[i], p.ParameterType, CultureInfo.InvariantCulture)).ToArray(); }
+        catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException || e is OverflowException || e is InvalidCastException)
+        {
+            Console.WriteLine($"{commande} takes {string.Join(", ", parametres.Select(p => p.ParameterType.Name + " " + p.Name))}");
+            return;
+        }
+        try { m.Invoke(script, arguments); }
         catch (TargetInvocationException e) { Console.WriteLine(e.InnerException); }
     }
 

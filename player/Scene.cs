@@ -36,7 +36,7 @@ public static class Scene
         ["conteneurObjets"] = "conteneurObjets3D", ["conteneurModules3D"] = "conteneurObjets3D", ["Sol.grille"] = "planGrille",
         ["toggleRemplacer"] = "toggleRemplacerModule", ["toggleFleches"] = "toggleFleche", ["toggleGabarits"] = "toggleGabarit",
         ["conteneurAlerte"] = "PanneauAlertes", ["canvaAlertes"] = "PanneauAlertes", ["cameraMain"] = "Camera3D",
-        ["btnFermer"] = "btnFermerMenu", ["conteneurDemo3D"] = "Demo3D",
+        ["btnFermer"] = "btnFermerMenu", ["conteneurDemo3D"] = "Demo3D", ["animMasquer"] = "boutonsMenuRond",
     };
 
     static readonly string[] cachesAuDebut =
@@ -112,6 +112,13 @@ public static class Scene
         Comp<Animation>("deroulantsHeader");
         Comp<CanvasGroup>("deroulantsHeader");
         Obj("dragRond", "canvasMenuRond");
+        // the holder of the round menu's four buttons, which a double click hides or shows: its clips are missing art, each keeps its end state
+        Animation menuRond = Comp<Animation>("boutonsMenuRond", "canvasMenuRond");
+        menuRond.AddClip(new AnimationClip { echelleFinale = Vector3.zero }, "AnimationMasquer");
+        menuRond.AddClip(new AnimationClip { echelleFinale = Vector3.one }, "AnimationAfficher");
+        // the pictos follow their parent, the contextual menu's controls stand in it
+        foreach (string nom in new[] { "pictoTranslation", "pictoRotation" }) Obj(nom, "parentPictos");
+        foreach (string nom in new[] { "textRefContextuel", "btnInfoProduit", "toggleCarrenage", "toggleGabarit", "toggleFleche" }) Obj(nom, "menuContextuel");
         Obj("Prefabs");
         GameObject bouton = Obj("prefabBouton", "Prefabs");
         bouton.AddComponent<Toggle>();
@@ -128,7 +135,7 @@ public static class Scene
         var menus = new MenuRond[4];
         for (int i = 0; i < 4; i++)
         {
-            menus[i] = Comp<MenuRond>("MenuRond" + i, "canvasMenuRond");
+            menus[i] = Comp<MenuRond>("MenuRond" + i, "boutonsMenuRond");
             menus[i].indiceMenu = i;
             menus[i].imgBoutonOn = Comp<Image>("imgBoutonOn" + i, "MenuRond" + i);
             menus[i].imgBoutonOn.gameObject.AddComponent<CanvasRenderer>();

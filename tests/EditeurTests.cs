@@ -104,7 +104,7 @@ public class EditeurTests : Essai
         Assert.Equal("95374.15", Texte("textRefContextuel"));
         Cliquer(0);
         Assert.Empty(Global.listeObjetsSelectionnes);
-        Assert.False(Actif("menuContextuel") || Modules3D[0].cadreSelection.activeSelf);
+        Assert.False(Actif("menuContextuel") || Modules3D[0].cadreSelection.activeSelf || Obj("toggleFleche").activeInHierarchy);
 
         Faire("mouse 400 400", "down", "mouse 440 420", "up");
         Assert.Empty(Global.listeObjetsSelectionnes);
@@ -122,6 +122,9 @@ public class EditeurTests : Essai
         Assert.False(Actif("outlineSol"));
         Faire("aides.afficheCarrenage");
         Assert.Equal("Aucun module de votre sélection ne propose de carrénage", Texte("texteAide"));
+        Faire("mouse 10 10", "down sol", "up", "mouse 400 400", "down", "mouse 560 620", "frames 2", "up");
+        Assert.Equal(2, Global.listeObjetsSelectionnes.Count);
+        Assert.False(Actif("outlineSol") || Actif("conteneurDimensions"));
     }
 
     [Fact]
@@ -150,7 +153,7 @@ public class EditeurTests : Essai
         Assert.Equal((new Vector3(10, 0, 30), new Vector3(10, 0, 60)), (Position(0), Position(1)));
         Assert.True(Modules3D.All(m => m.bObjetDeplace));
         Assert.True(Actif("pictoTranslation"));
-        Assert.Equal(new Vector3(530, 525, 0), Obj("parentPictos").transform.position);
+        Assert.Equal(new Vector3(530, 525, 0), Obj("pictoTranslation").transform.position);
 
         Faire("Global.switchModeDeplacement false", "down conteneurObjets3D/0", "mouse 620 450", "frames 2", "up");
         Assert.True(Actif("pictoRotation") && !Actif("pictoTranslation"));
@@ -357,14 +360,13 @@ public class EditeurTests : Essai
     {
         Faire("mouse 200 150", "dragRond.OnDrag");
         Assert.Equal(new Vector3(200, 150, 0), Obj("canvasMenuRond").transform.position);
-        Animation anim = Comp<Animation>("animMasquer");
+        Animation anim = Obj("MenuRond0").transform.parent.GetComponent<Animation>();
         Faire("dragRond.OnPointerEnter", "down", "up", "frames 30", "down", "up", "frames 30");
         Assert.Null(anim.clipJoue);
         Faire("down", "up", "down", "up");
-        Assert.Equal("AnimationMasquer", anim.clipJoue);
-        anim.transform.localScale = new Vector3(0.5f, 0.5f, 0.5f);
+        Assert.Equal(("AnimationMasquer", Vector3.zero), (anim.clipJoue, anim.transform.localScale));
         Faire("down", "up", "down", "up");
-        Assert.Equal("AnimationAfficher", anim.clipJoue);
+        Assert.Equal(("AnimationAfficher", Vector3.one), (anim.clipJoue, anim.transform.localScale));
         Faire("dragRond.OnPointerExit", "down", "up", "down", "up");
         Assert.Equal("AnimationAfficher", anim.clipJoue);
 

@@ -81,6 +81,7 @@ public class selectionRectangle : MonoBehaviour
         }
         if (Global.listeObjetsSelectionnes.Count > 0)
         {
+            scriptGlobal.switchSelecSol(false);
             scriptGlobal.majBoutons(true);
         }
     }

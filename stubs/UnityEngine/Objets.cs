@@ -223,10 +223,23 @@ namespace UnityEngine
         public Vector3 size = Vector3.one;
     }
 
+    // a clip keeps only the scale it leaves its object at (the clips' art is missing)
+    public class AnimationClip : Object
+    {
+        public Vector3 echelleFinale;
+    }
+
     public class Animation : Behaviour
     {
         public string clipJoue;
-        public void Play(string animation) => clipJoue = animation;
+        readonly Dictionary<string, AnimationClip> clips = new Dictionary<string, AnimationClip>();
+        public void AddClip(AnimationClip clip, string newName) => clips[newName] = clip;
+
+        public void Play(string animation)
+        {
+            clipJoue = animation;
+            if (clips.TryGetValue(animation, out AnimationClip clip)) transform.localScale = clip.echelleFinale;
+        }
     }
 
     public class CanvasGroup : Component
