@@ -86,7 +86,7 @@ public static class Lecteur
             case "rdown": Input.SetMouseButton(1, true); break;
             case "rup": Input.SetMouseButton(1, false); break;
             case "wheel": if (Nombres("wheel", args, 1) is float[] roue) Input.mouseScrollDelta = new Vector2(0, roue[0]); break;
-            case "frames": for (int i = 1; i < (Nombres("frames", args, 1)?[0] ?? 0); i++) Frame(); break;
+            case "frames": if (Nombres("frames", args, 1) is float[] n) for (int i = 1; i < n[0]; i++) Frame(); break;
             case "wait":
                 DateTime fin = DateTime.Now.AddSeconds(10);
                 do Frame(); while (Engine.Occupe && DateTime.Now < fin);
