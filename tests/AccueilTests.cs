@@ -16,6 +16,12 @@ public class AccueilTests : Essai
         Faire("accueil.testerPhone 698765432", "accueil.testerCP 13001", "accueil.entrerVille Marseille");
         Assert.True(Comp<Button>("boutonValiderInfos").interactable);
 
+        // a server that answers nothing logs ECHEC and lets the project be sent again
+        savePHP save = Comp<savePHP>("savePHP");
+        string url = save.url;
+        save.url = url + "absent/";
+        Assert.Contains("ECHEC", Journal("savePHP.saveProject", "wait"));
+        save.url = url;
         Faire("savePHP.saveProject", "wait");
         Projet projet = Serveur.Projets.Last();
         Assert.Equal(("33698765432", "13001", "Marseille"), (projet.telephone, projet.CP, projet.ville));
@@ -52,6 +58,7 @@ public class AccueilTests : Essai
         Inserer(4);
         Inserer(0);
         Cliquer(0);
+        Faire("Global.switchModeDeplacement false", "mouse 480 450", "down conteneurObjets3D/0", "mouse 525 450", "frames 2", "up");
         Faire("click toggleCarrenage", "Sol.changeLargeurPF 12", "click toggleTerrainLibre", "savePHP.sauvegardeProjet", "wait");
 
         Faire("Global.restartGame");
@@ -68,6 +75,7 @@ public class AccueilTests : Essai
         Assert.Equal(60, modules[1].transform.position.z);
         Assert.Equal(new[] { true, false }, modules.Select(m => m.carrenage.activeSelf));
         Assert.Equal(270, modules[0].transform.eulerAngles.x, 2);
+        Assert.Equal(45, modules[0].transform.eulerAngles.y, 2);
     }
 
     [Fact]
@@ -150,6 +158,8 @@ public class AccueilTests : Essai
         Faire("accueil.testerInternationalTel 99", "accueil.testerPhone 812345678");
         Assert.Equal(("41", 0, ""), (accueil.international, accueil.telephone, Texte("inputTelephone")));
         Faire("accueil.testerPhone 612345678", "type inputTelephone 61", "accueil.testerPhone 61");
+        Assert.Equal(("612345678", 612345678), (Texte("inputTelephone"), accueil.telephone));
+        Assert.DoesNotContain("Exception", Journal("type inputTelephone 6123456789", "accueil.testerPhone 6123456789", "accueil.tester1ercaracInit -"));
         Assert.Equal(("612345678", 612345678), (Texte("inputTelephone"), accueil.telephone));
 
         Faire("accueil.testerCP 1200", "accueil.entrerVille Genève");

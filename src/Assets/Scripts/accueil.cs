@@ -109,7 +109,7 @@ public class accueil : MonoBehaviour
         }
         if (tel.Length < 2 && tel.Length > 0)
         {
-            if (int.Parse(tel) == 0)
+            if (tel == "0")
             {
                 input.text = "";
             }
@@ -118,9 +118,9 @@ public class accueil : MonoBehaviour
 
     public void testerPhone(string tel)
     {
-        if (Regex.Match(tel, phoneNumberRegex).Success)
+        if (Regex.Match(tel, phoneNumberRegex).Success && int.TryParse(tel, out int numero))
         {
-            telephone = int.Parse(tel);
+            telephone = numero;
         }
         else
         {

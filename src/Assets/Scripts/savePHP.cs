@@ -144,7 +144,7 @@ public class savePHP : MonoBehaviour
             Cast.AddField("positionX", module.transform.position.x);
             Cast.AddField("positionY", module.transform.position.z);
 
-            Cast.AddField("rotation", module.transform.rotation.y);
+            Cast.AddField("rotation", module.transform.eulerAngles.y / 180); // en demi-tours, comme le relit accueil.rafficherModules
             Cast.AddField("bCarrenage", boolToInt(module.bCarrenage));
         }
         if (j.Count > 0)
@@ -256,6 +256,12 @@ public class savePHP : MonoBehaviour
         Debug.Log(urlEnvoyee);
         Debug.Log(www.text); //reponse du hck
         string[] separateurProjet = Regex.Split(www.text, "///");
+        if (separateurProjet.Length < 3 || !int.TryParse(separateurProjet[0], out int idProjet))
+        {
+            Debug.Log("ECHEC");
+            Global.bBloquerNouveau = false;
+            yield break;
+        }
         bool bNouveau = true;
         if (separateurProjet[1] == "true")
         {
@@ -265,7 +271,7 @@ public class savePHP : MonoBehaviour
         {
             codeProjet = separateurProjet[2];
         }
-        accueil.id_projet = int.Parse(separateurProjet[0] != null ? separateurProjet[0] : "");
+        accueil.id_projet = idProjet;
 
 
         majUI(0);
