@@ -255,6 +255,8 @@ public class EditeurTests : Essai
         Assert.Equal(("17 m", "12 m", 12f), (Texte("CartoucheLargeurPF"), Texte("CartoucheLongueurPF"), Global.dimTerrainY));
         Faire("Sol.lanceRedimZ true", "mouse 50 200", "Sol.lanceRedimZ false");
         Assert.Equal("12 m", Texte("CartoucheLongueurPF"));
+        Faire("Sol.changeLongueurPF 12,5", "type inputLargeur abc", "Sol.changeLargeurPF abc");
+        Assert.Equal(("17", "12.5 m"), (Texte("inputLargeur"), Texte("CartoucheLongueurPF")));
     }
 
     [Fact]
@@ -320,6 +322,8 @@ public class EditeurTests : Essai
 
         Faire("importTexture.changeHauteurCamera 10");
         Assert.Equal((70f, 10f), (Obj("Camera3D").transform.position.y, Obj("cibleCamera").transform.position.y));
+        Faire("importTexture.changeHauteurCamera 20", "importTexture.changeHauteurCamera 0");
+        Assert.Equal((80f, 0f), (Obj("Camera3D").transform.position.y, Obj("cibleCamera").transform.position.y));
         File.Delete(png);
         File.Delete(jpeg);
     }

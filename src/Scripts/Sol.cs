@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -146,8 +147,8 @@ public class Sol : MonoBehaviour
 
     public void changeLargeurPF(string largeur) {
         if(largeur != "") {
-            float fnewlarg = float.Parse(largeur);
-            if (fnewlarg >= minLargeurHauteur) {
+            // le point ou la virgule, quelle que soit la langue du poste
+            if (float.TryParse(largeur.Replace(',', '.'), NumberStyles.Float, CultureInfo.InvariantCulture, out float fnewlarg) && fnewlarg >= minLargeurHauteur) {
                 scriptGlobal.dimTerrainX = fnewlarg;
 
                 Vector3 scaleSol = new Vector3(scriptGlobal.dimTerrainX, 1, scriptGlobal.dimTerrainY);
@@ -161,8 +162,7 @@ public class Sol : MonoBehaviour
 
     public void changeLongueurPF(string longueur) {
         if (longueur != "") {
-            float fnewlong = float.Parse(longueur);
-            if (fnewlong >= minLargeurHauteur) {
+            if (float.TryParse(longueur.Replace(',', '.'), NumberStyles.Float, CultureInfo.InvariantCulture, out float fnewlong) && fnewlong >= minLargeurHauteur) {
                 scriptGlobal.dimTerrainY = fnewlong;
 
                 Vector3 scaleSol = new Vector3(scriptGlobal.dimTerrainX, 1, scriptGlobal.dimTerrainY);

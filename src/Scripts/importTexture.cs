@@ -128,7 +128,7 @@ public class importTexture : MonoBehaviour
         Vector3 posCible = cibleCamera.transform.position;
         Vector3 pos = cameraMain.transform.position;
 
-        float hauteur = pos.y - valeur;
+        float hauteur = pos.y + posCible.y - valeur; // la cible est à la hauteur précédente
 
         cameraMain.transform.position = new Vector3(pos.x, hauteur, pos.z);
         cibleCamera.transform.position = new Vector3(posCible.x, valeur, posCible.z);
