@@ -10,9 +10,9 @@ public class OpenCloseMenus : MonoBehaviour
         canvasRaycast = gameObject.GetComponent<CanvasGroup>();
     }
 
-    public void lancerAnim(bool toto)
+    public void lancerAnim(bool bOuvrir)
     {
-        if (toto == true)
+        if (bOuvrir == true)
         {
             GetComponent<Animation>().Play("AnimMenusDeroulants");
         }
@@ -22,7 +22,7 @@ public class OpenCloseMenus : MonoBehaviour
         }
         if (canvasRaycast != null)
         {
-            canvasRaycast.blocksRaycasts = toto;
+            canvasRaycast.blocksRaycasts = bOuvrir;
         }
     }
 }
