@@ -8,12 +8,12 @@ public class doubleClickRondNewBehaviourScript : MonoBehaviour
     float _threshold = 0.25f;
     public Animation animMasquer;
 
-    private dragRond scriptdragTest;
+    private dragRond scriptDragRond;
 
     // Start is called before the first frame update
     void Start()
     {
-        scriptdragTest = this.gameObject.GetComponent<dragRond>();
+        scriptDragRond = this.gameObject.GetComponent<dragRond>();
         StartCoroutine("DetectTouchInput");
     }
 
@@ -23,7 +23,7 @@ public class doubleClickRondNewBehaviourScript : MonoBehaviour
     {
         while (true)
         {
-            if (scriptdragTest.bCurseurOn)
+            if (scriptDragRond.bCurseurOn)
             {
                 float duration = 0f;
                 bool doubleClicked = false;
