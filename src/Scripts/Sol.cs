@@ -83,9 +83,9 @@ public class Sol : MonoBehaviour
         solPos.x = (maxx + minx) / 2;
         solPos.z = (maxy + miny) / 2;
 
-        Vector3 softScale = sol.localScale;
-        softScale.x = (maxx - minx) / 10;
-        softScale.z = (maxy - miny) / 10;
+        Vector3 scaleSol = sol.localScale;
+        scaleSol.x = (maxx - minx) / 10;
+        scaleSol.z = (maxy - miny) / 10;
 
         sol.position = solPos;
 
@@ -99,10 +99,10 @@ public class Sol : MonoBehaviour
         gridPos.z = solPos.z;
         grille.transform.position = gridPos;
 
-        scriptGlobal.dimTerrainX = softScale.x;
-        scriptGlobal.dimTerrainY = softScale.z;
+        scriptGlobal.dimTerrainX = scaleSol.x;
+        scriptGlobal.dimTerrainY = scaleSol.z;
 
-        modifCotesTerrain(softScale);
+        modifCotesTerrain(scaleSol);
     }
 
     public void lanceRedimX(bool bRedim) {
