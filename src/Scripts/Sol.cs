@@ -70,11 +70,11 @@ public class Sol : MonoBehaviour
             maxy = Mathf.Max(maxy, o.GetComponentInChildren<zoneSecu>(true).GetComponent<MeshRenderer>().bounds.max.z);
             miny = Mathf.Min(miny, o.GetComponentInChildren<zoneSecu>(true).GetComponent<MeshRenderer>().bounds.min.z);
         }
-        if ((maxx - minx) / 10 < 3) {
+        if ((maxx - minx) / 10 < minLargeurHauteur) {
             maxx = minLargeurHauteur * 10 / 2;
             minx = -minLargeurHauteur * 10 / 2;
         }
-        if ((maxy - miny) / 10 < 3) {
+        if ((maxy - miny) / 10 < minLargeurHauteur) {
             maxy = minLargeurHauteur * 10 / 2;
             miny = -minLargeurHauteur * 10 / 2;
         }
