@@ -295,18 +295,18 @@ public class Modules : MonoBehaviour
 
 
         // Ne pas suivre la taille du panel, bien au contraire les Grid sont dans ScrollView
-        GameObject conteneurIndoor0 = panelSelection.GetChild(0).GetComponentInChildren<GridLayoutGroup>().gameObject;
-        GameObject conteneurIndoor1 = panelSelection.GetChild(1).GetComponentInChildren<GridLayoutGroup>().gameObject;
-        GameObject conteneurIndoor2 = panelSelection.GetChild(2).GetComponentInChildren<GridLayoutGroup>().gameObject;
-        GameObject conteneuroutdoor3 = panelSelection.GetChild(3).GetComponentInChildren<GridLayoutGroup>().gameObject;
+        GameObject conteneurCategorie0 = panelSelection.GetChild(0).GetComponentInChildren<GridLayoutGroup>().gameObject;
+        GameObject conteneurCategorie1 = panelSelection.GetChild(1).GetComponentInChildren<GridLayoutGroup>().gameObject;
+        GameObject conteneurCategorie2 = panelSelection.GetChild(2).GetComponentInChildren<GridLayoutGroup>().gameObject;
+        GameObject conteneurCategorie3 = panelSelection.GetChild(3).GetComponentInChildren<GridLayoutGroup>().gameObject;
 
         // Créer un bouton avec les noms et le toggleGroup
         for (int i = 0; i < listeNoms.Count; i++)
         {
-            GameObject conteneurActu = conteneurIndoor0;
-            if (listeCategories[i] == 1) { conteneurActu = conteneurIndoor1; }
-            if (listeCategories[i] == 2) { conteneurActu = conteneurIndoor2; }
-            if (listeCategories[i] == 3) { conteneurActu = conteneuroutdoor3; }
+            GameObject conteneurActu = conteneurCategorie0;
+            if (listeCategories[i] == 1) { conteneurActu = conteneurCategorie1; }
+            if (listeCategories[i] == 2) { conteneurActu = conteneurCategorie2; }
+            if (listeCategories[i] == 3) { conteneurActu = conteneurCategorie3; }
 
             GameObject nouvBouton = Instantiate(prefabBouton);
             nouvBouton.transform.SetParent(conteneurActu.transform);
