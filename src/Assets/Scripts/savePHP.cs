@@ -395,8 +395,7 @@ public class savePHP : MonoBehaviour
                         break;
                 }
                 majUI(0);
-                Vector3 tmp = new Vector3(scriptGlobal.dimTerrainX, 1, scriptGlobal.dimTerrainY);
-                scriptSol.modifCotesTerrain(tmp);
+                scriptSol.modifCotesTerrain(new Vector3(scriptGlobal.dimTerrainX, 1, scriptGlobal.dimTerrainY));
             }
             scriptAccueil.ouvrirAppli();
 
