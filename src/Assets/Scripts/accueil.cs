@@ -344,7 +344,7 @@ public class accueil : MonoBehaviour
             objet obj = scriptGlobal.insererObjet(int.Parse(tableau[0]));
             obj.transform.position = new Vector3(float.Parse(tableau[1]), obj.transform.position.y, float.Parse(tableau[2]));
             obj.transform.rotation = Quaternion.Euler(-90, 0f, 180 * float.Parse(tableau[3]));
-            if (int.Parse(tableau[4] + "") == 1)
+            if (int.Parse(tableau[4]) == 1)
             {
                 obj.switchCarrenage(true);
             }
