@@ -1,4 +1,4 @@
-// Jobs 1 to 7: the welcome form and the project on the server.
+// The welcome form and the project on the server.
 using System;
 using System.Linq;
 using UnityEngine;

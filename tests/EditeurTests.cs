@@ -1,4 +1,4 @@
-// Jobs 8 to 24: the catalogue, the modules on the ground, the ground, the view and the menus.
+// The catalogue, the modules on the ground, the ground, the view and the menus.
 using System.IO;
 using System.Linq;
 using System.Reflection;
